@@ -1,0 +1,11 @@
+namespace CustomModeApp
+{
+   using ServiceLibrary;
+
+   /// <summary>
+   /// CAdvMonitorConstants is responsible for Monitor params
+   /// </summary>
+   public class CAdvMonitorConstants : MCCSConstants
+   {
+   }
+}
