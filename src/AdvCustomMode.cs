@@ -2,7 +2,6 @@ namespace CustomModeApp
 {
    using System;
    using System.Collections.Generic;
-   using GfxUIMetro.Utils;
    using ServiceLibrary;
 
    /// <summary>
@@ -131,14 +130,13 @@ namespace CustomModeApp
            }
       }
       /// <summary>
-      /// Returns a staged copy of the monitor settings. Only the members named in the initializer,
-      /// the colour temperature list and the three degauss and factory-default flags are carried
-      /// over.
+      /// Returns a staged copy of the monitor settings: every Values member, the colour
+      /// temperature list and the three degauss and factory-default flags are carried over.
       /// </summary>
       public object Clone()
       {
-         // SaturationYellow, the six Hue fields, KeystoneHorizontal, KeystoneVertical and Gamma
-         // are not in this list, so the clone keeps a new empty Values for each.
+         // Each Values member is cloned, so edits to the copy do not reach this instance. A Values
+         // field added to this class must also be added here.
          CAdvancedMonitorSettings NewCloneObj = new CAdvancedMonitorSettings
          {
             Brightness = (Values)Brightness.Clone(),
@@ -171,7 +169,17 @@ namespace CustomModeApp
             LinearityHorizontal = (Values)LinearityHorizontal.Clone(),
             LinearityHorizontalBalance = (Values)LinearityHorizontalBalance.Clone(),
             LinearityVertical = (Values)LinearityVertical.Clone(),
-            LinearityVerticalBalance = (Values)LinearityVerticalBalance.Clone()
+            LinearityVerticalBalance = (Values)LinearityVerticalBalance.Clone(),
+            SaturationYellow = (Values)SaturationYellow.Clone(),
+            HueBlue = (Values)HueBlue.Clone(),
+            HueGreen = (Values)HueGreen.Clone(),
+            HueRed = (Values)HueRed.Clone(),
+            HueYellow = (Values)HueYellow.Clone(),
+            HueMagenta = (Values)HueMagenta.Clone(),
+            HueCyan = (Values)HueCyan.Clone(),
+            KeystoneHorizontal = (Values)KeystoneHorizontal.Clone(),
+            KeystoneVertical = (Values)KeystoneVertical.Clone(),
+            Gamma = (Values)Gamma.Clone()
          };
          // The list is cleared before filling so the clone holds exactly the source entries in the
          // same order, duplicates included.

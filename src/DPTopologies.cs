@@ -1,6 +1,5 @@
 namespace CustomModeApp
 {
-   using GfxUIMetro.Utils;
    using System;
    using System.Collections.Generic;
    /// <summary>
@@ -92,6 +91,17 @@ namespace CustomModeApp
               // be attached before assigning.
               this.m_StateChanged.Invoke(this._GfxUIDPTopology);
            }
+      }
+
+      /// <summary>
+      /// Returns a copy with its own topology array; the topologies in it, the handlers and the
+      /// instance are shared with the source.
+      /// </summary>
+      public object Clone()
+      {
+         DPTopologies NewCloneObj = (DPTopologies)this.MemberwiseClone();
+         NewCloneObj.topologyList = (DPTopology[])this.topologyList.Clone();
+         return NewCloneObj;
       }
    }
 }

@@ -1,6 +1,5 @@
 namespace CustomModeApp
 {
-   using GfxUIMetro.Utils;
    using ServiceLibrary;
 
    /// <summary>

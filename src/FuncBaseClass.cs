@@ -435,6 +435,31 @@ namespace CustomModeApp
     }
     #endregion
 
+    #region CCustomModes
+    public class CBasicCustomModes : CCustomModeBaseClass
+    {
+        public CDisplayConfig.CBasicCustomMode Mode = new CDisplayConfig.CBasicCustomMode();
+    }
+
+    public class CAdvCustomModes : CCustomModeBaseClass
+    {
+        public CDisplayConfig.CBasicCustomMode BasicMode = new CDisplayConfig.CBasicCustomMode();
+        public CDisplayConfig.CAdvancedCustomMode AdvMode = new CDisplayConfig.CAdvancedCustomMode();
+    }
+
+    /// <summary>
+    /// One custom-mode request: Flags says which job, DisplayDev which device, and each job
+    /// leaves its result in DeviceList or in the basic and advanced parts.
+    /// </summary>
+    public class CCustomModes : CCustomModeBaseClass
+    {
+        public CDevice DisplayDev = new CDevice();
+        public List<CCustomModeDevice> DeviceList = new List<CCustomModeDevice>();
+        public CBasicCustomModes BasicCustomMode = new CBasicCustomModes();
+        public CAdvCustomModes AdvCustomMode = new CAdvCustomModes();
+    }
+    #endregion
+
     #region DisplaySettings
     public class DisplaySettings : FuncBaseClass
     {

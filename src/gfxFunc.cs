@@ -3,7 +3,6 @@ using System.Linq;
 using GfxUIMetro;
 using ServiceLibrary;
 using System.Diagnostics;
-using Intel.Windows.UILibrary;
 using SysInfo = System.Diagnostics.FileVersionInfo;
 using SysIO = System.IO;
 using System.Windows;
