@@ -191,9 +191,9 @@ namespace CustomModeApp
            set
            {
               this._advancedDisplayInstance = value;
-              // Raises StatesChanged to the page. This throws if no handler is attached, because
-              // m_StateChanged is then null.
-              this.m_StateChanged.Invoke(this._advancedDisplayInstance);
+              // Raises StatesChanged to the page. With no handler attached, m_StateChanged is null
+              // and nothing is raised.
+              this.m_StateChanged?.Invoke(this._advancedDisplayInstance);
            }
       }
 

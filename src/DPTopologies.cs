@@ -87,9 +87,8 @@ namespace CustomModeApp
            {
               this._GfxUIDPTopology = value;
               // Setting this value raises StatesChanged with the new instance. With no subscriber,
-              // m_StateChanged is null and Invoke throws NullReferenceException, so a handler must
-              // be attached before assigning.
-              this.m_StateChanged.Invoke(this._GfxUIDPTopology);
+              // m_StateChanged is null and nothing is raised.
+              this.m_StateChanged?.Invoke(this._GfxUIDPTopology);
            }
       }
 

@@ -26,9 +26,8 @@ namespace CustomModeApp
             set
             {
                 _ApplyVisibility = value;
-                // Raises the static event straight away; with no subscriber attached this throws,
-                // so a handler must be hooked before any setter runs.
-                AnimateApply(_ApplyVisibility);
+                // Raises the static event straight away; with no subscriber attached nothing is raised.
+                AnimateApply?.Invoke(_ApplyVisibility);
             }
         }
 
@@ -275,9 +274,11 @@ namespace CustomModeApp
            
             CDisplayConfig aDisplay = new CDisplayConfig();
             aDisplay.getGraphicsModes(ref this.selTopology, ref this.GraphicsModes);
-            // If no path matches reqDevice, index stays -1 and this indexing throws, after the
-            // mode query has already run.
-            this.selTopology.PathInfo[index].EModeInfoType = ServiceLibrary.CDisplayConfig.ModeInfoType.CURRENTMODE;
+            // If no path matches reqDevice, index stays -1 and there is no path to put back.
+            if (index != -1)
+            {
+                this.selTopology.PathInfo[index].EModeInfoType = ServiceLibrary.CDisplayConfig.ModeInfoType.CURRENTMODE;
+            }
         }
     }
     #endregion
@@ -492,8 +493,8 @@ namespace CustomModeApp
             set
             {
                 _displayInstance = value;
-                // Raises the event with the new value; with no handler attached this throws.
-                StatesChanged(_displayInstance);
+                // Raises the event with the new value; with no handler attached nothing is raised.
+                StatesChanged?.Invoke(_displayInstance);
             }
         }
         #endregion
@@ -532,7 +533,7 @@ namespace CustomModeApp
             set
             {
                 _hKeyInstance = value;
-                StatesChanged(_hKeyInstance);
+                StatesChanged?.Invoke(_hKeyInstance);
             }
         }
         #endregion
@@ -671,7 +672,7 @@ namespace CustomModeApp
             set
             {
                 _d3dInstance = value;
-                StatesChanged(_d3dInstance);
+                StatesChanged?.Invoke(_d3dInstance);
             }
         }
         #endregion
@@ -730,8 +731,7 @@ namespace CustomModeApp
             set
             {
                 _GfxUIPowerInstance = value;
-                // Throws if no handler is attached.
-                StatesChanged(_GfxUIPowerInstance);
+                StatesChanged?.Invoke(_GfxUIPowerInstance);
             }
         }
 
@@ -935,8 +935,7 @@ namespace CustomModeApp
             set
             {
                 _infoInstance = value;
-                // Throws if no handler is attached.
-                StatesChanged(_infoInstance);
+                StatesChanged?.Invoke(_infoInstance);
             }
         }
 
@@ -1005,7 +1004,7 @@ namespace CustomModeApp
             set
             {
                 _MediaInstance = value;
-                StatesChanged(_MediaInstance);
+                StatesChanged?.Invoke(_MediaInstance);
             }
         }
 

@@ -175,6 +175,7 @@ namespace CustomModeApp.Tests
         public void StatesChangedReachesTheHandlersStillAttached()
         {
             DPTopologies topologies = new DPTopologies();
+            topologies.GfxUIDPTopologyInstance = "before any handler";
             List<object> first = new List<object>();
             List<object> second = new List<object>();
             DPTopologies.StateChangedDelegate firstHandler = first.Add;
