@@ -186,8 +186,7 @@ namespace CustomModeApp
          NewCloneObj.ColorTempList.Clear();
          foreach (string aColTemp in ColorTempList)
          {
-            string _tmp = string.Copy(aColTemp);
-            NewCloneObj.ColorTempList.Add(_tmp);
+            NewCloneObj.ColorTempList.Add(string.Copy(aColTemp));
          }
 
          // The flags are set after the initializer with their properties. Leaving them out would

@@ -97,10 +97,10 @@ namespace CustomModeApp
         {
             // Any other object leaves refresh rate and interlace at their defaults instead of
             // failing.
-            if (obj is CDisplayConfig.CScanRate)
+            if (obj is CDisplayConfig.CScanRate scanRate)
             {
-                this.u16RefreshRate = ((CDisplayConfig.CScanRate)obj).u16RefreshRate;
-                this.IsInterlaced = ((CDisplayConfig.CScanRate)obj).IsInterlaced;
+                this.u16RefreshRate = scanRate.u16RefreshRate;
+                this.IsInterlaced = scanRate.IsInterlaced;
             }
         }
         #endregion
@@ -137,13 +137,11 @@ namespace CustomModeApp
 
         public CDeviceData()
         {
-            int index = 0;
-            
-                 for (index = 0; index < 3; index++)
-                    {
-                      PositionData[index] = new Rect();
-                    }
-         }
+            for (int index = 0; index < 3; index++)
+            {
+                PositionData[index] = new Rect();
+            }
+        }
 
         #endregion
     }
@@ -230,7 +228,6 @@ namespace CustomModeApp
 
         public void getCurTopology()
         {
-            CDisplayConfig.CTopology CurrentTopology = new CDisplayConfig.CTopology();
             CDisplayConfig aDisplay = new CDisplayConfig();
             // Fills selTopology from the driver, then keeps a separate deep copy in curTopology so
             // later edits to the selection can be compared with what is live.
@@ -522,8 +519,7 @@ namespace CustomModeApp
         /// </summary>
         public object Clone()
         {
-            HotKeySettings hKeyData = new HotKeySettings();
-            return hKeyData;
+            return new HotKeySettings();
         }
         #endregion
 
@@ -577,8 +573,7 @@ namespace CustomModeApp
         {
             // Shallow copy: all the value and default numbers are copied, and the copy shares the
             // same event handlers and instance object.
-            ThreeDSettings td = (ThreeDSettings)this.MemberwiseClone();
-            return td;
+            return this.MemberwiseClone();
         }
         #endregion
 

@@ -43,7 +43,6 @@ namespace CustomModeApp
             CCustomModes CustomModes = settingsObj.CustomModes;
 			CDisplayConfig displayConfig = new CDisplayConfig();
 			GfxUIMetro.Utils.CIntStringPair nComboValue;
-			CDevice CurDev = new CDevice();
 
 		    CDisplayConfig.CSystemConfig SystemConfig = new CDisplayConfig.CSystemConfig();
             bool bRetVal;
@@ -98,10 +97,10 @@ namespace CustomModeApp
                         {
                             // AvailableDevices is a bitmask where bit i stands for device ID 1 <<
                             // i; for example 0x5 gives devices 0x1 and 0x4.
-                            if (0 != ((uint)DeviceData.AvailableDevices & (1 << i)))
+                            if (0 != (DeviceData.AvailableDevices & (1 << i)))
                             {
                                 // Get device type
-                                devInfo.DisplayDev.U32DeviceID = (uint)1 << i;
+                                devInfo.DisplayDev.U32DeviceID = 1u << i;
                                 if (devInfo.DisplayDev.IsDFP())
                                 {
                                     // Get device type
@@ -112,15 +111,15 @@ namespace CustomModeApp
                                         // info query fails lands in none of them.
                                         if (devInfo.bIsDisplayLinkDevice)
                                         {
-                                            nUsbDevs |= ((uint)1 << i);
+                                            nUsbDevs |= 1u << i;
                                         }
                                         else if (devInfo.bIsHDMIDevice)
                                         {                                               
-                                            nHdmiDevs |= ((uint)1 << i);
+                                            nHdmiDevs |= 1u << i;
                                         }
                                         else
                                         {
-                                            nDfpDevs |= ((uint)1 << i);
+                                            nDfpDevs |= 1u << i;
                                         }
                                     }
 
@@ -131,7 +130,7 @@ namespace CustomModeApp
                                 }
 
                                 CEDID.CEDID_V1_Block EDIDBlock = new CEDID.CEDID_V1_Block();
-                                EDIDBlock.DsiplayDev.U32DeviceID = ((uint)1) << i;
+                                EDIDBlock.DsiplayDev.U32DeviceID = 1u << i;
                                 if (edidInfo.GetEDIDBlock(ref EDIDBlock))
                                 {
                                     // Get monitor name
@@ -139,7 +138,7 @@ namespace CustomModeApp
                                     // Add the device name and its respective ID to the list
                                     if (string.Empty != name)
                                     {
-                                        nComboValue = new GfxUIMetro.Utils.CIntStringPair(((uint)1) << i, name);
+                                        nComboValue = new GfxUIMetro.Utils.CIntStringPair(1u << i, name);
                                         GfxUIMetro.Utils.DevSerialList.Add(nComboValue);
                                     }
                                 }
@@ -184,9 +183,9 @@ namespace CustomModeApp
                         nAvailableDevices = nAvailableDevices & GfxUIMetro.Utils.CUSTOMMODE_ALL_DEV;
                         for (i = 0; i < (ushort)CDisplayConfig.eDevices.MAX; ++i)
                         {
-                            if (0 != ((uint)nAvailableDevices & (1 << i)))
+                            if (0 != (nAvailableDevices & (1 << i)))
                             {
-                                CCustomModeDevice dev = new CCustomModeDevice(((uint)1) << i);
+                                CCustomModeDevice dev = new CCustomModeDevice(1u << i);
                                 dev.SupportedStandards.Clear();
                                 // Standards are added in a fixed order: GTF for every device, CVT
                                 // when the device is not an LFP, CVT-RB for DFPs, and CEA-861-B
@@ -229,7 +228,7 @@ namespace CustomModeApp
                         CustomModeList.DisplayDev.U32DeviceID = CustomModes.DisplayDev.U32DeviceID;
 
                         // Basic Modes
-                        if (0 != ((uint)CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_BASIC_MODE))
+                        if (0 != (CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_BASIC_MODE))
                         {
                             CustomModeList.U32Flag = GfxUIMetro.Utils.CUI_FLAG_BASIC_MODE;
                             CustomModeList.Modelist.Clear();
@@ -246,7 +245,7 @@ namespace CustomModeApp
                         }
 
                         // Advanced Modes
-                        if (0 != ((uint)CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_ADV_MODE))
+                        if (0 != (CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_ADV_MODE))
 						{
                             CustomModeList.U32Flag = GfxUIMetro.Utils.CUI_FLAG_ADV_MODE;
                             CustomModeList.Modelist.Clear();
@@ -287,11 +286,11 @@ namespace CustomModeApp
                 {
                     // Nothing is sent unless at least one of the basic, advanced or remove bits is
                     // set.
-                    if (0 != ((uint)CustomModes.Flags & (GfxUIMetro.Utils.CUI_FLAG_BASIC_MODE | GfxUIMetro.Utils.CUI_FLAG_ADV_MODE | GfxUIMetro.Utils.CUI_FLAG_REMOVE_MODE)))
+                    if (0 != (CustomModes.Flags & (GfxUIMetro.Utils.CUI_FLAG_BASIC_MODE | GfxUIMetro.Utils.CUI_FLAG_ADV_MODE | GfxUIMetro.Utils.CUI_FLAG_REMOVE_MODE)))
                     {
                         // The remove bit takes priority; when it is set no mode is added, even if
                         // a mode was filled in.
-                        if (0 != ((uint)CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_REMOVE_MODE))
+                        if (0 != (CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_REMOVE_MODE))
                         {
                             CDisplayConfig.CCustomModeList RemoveCustomRequest = new CDisplayConfig.CCustomModeList();
                             RemoveCustomRequest.DisplayDev.U32DeviceID = CustomModes.DisplayDev.U32DeviceID;
@@ -331,7 +330,7 @@ namespace CustomModeApp
                             info.DisplayDev.U32DeviceID = CustomModes.DisplayDev.U32DeviceID;
 
                             // Basic Modes
-                            if (0 != ((uint)CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_BASIC_MODE))
+                            if (0 != (CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_BASIC_MODE))
                             {
                                 info.U32Flag = GfxUIMetro.Utils.CUI_FLAG_BASIC_MODE;
                                 info.BasicMode.Assign(CustomModes.BasicCustomMode.Mode);
@@ -341,7 +340,7 @@ namespace CustomModeApp
                                 displayConfig.AddCustomMode(ref info);
                                 CustomModes.BasicCustomMode.ErrorCode = info.U32Flag;
                             }
-                            else if (0 != ((uint)CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_ADV_MODE))
+                            else if (0 != (CustomModes.Flags & GfxUIMetro.Utils.CUI_FLAG_ADV_MODE))
                             {
                                 info.U32Flag = GfxUIMetro.Utils.CUI_FLAG_ADV_MODE;
                                 info.AdvMode.Assign(CustomModes.AdvCustomMode.AdvMode);
