@@ -126,10 +126,9 @@ namespace CustomModeApp
         public uint AvailableDevices;
         public CDisplayConfig.CConfig CurConfig = new CDisplayConfig.CConfig();
         /// <summary>
-        /// One slot per pipe; the three here must stay in step with the three-entry arrays in the
-        /// resolution and colour data.
+        /// One slot per pipe, as in the resolution and colour data.
         /// </summary>
-        public Rect[] PositionData = new Rect[3];
+        public Rect[] PositionData = new Rect[CDisplayConfig.U16NMAXPATHS];
 
         public CDisplayConfig.CAvailableConfigs AvailableConfigs = new CDisplayConfig.CAvailableConfigs();
 
@@ -137,7 +136,7 @@ namespace CustomModeApp
 
         public CDeviceData()
         {
-            for (int index = 0; index < 3; index++)
+            for (int index = 0; index < CDisplayConfig.U16NMAXPATHS; index++)
             {
                 PositionData[index] = new Rect();
             }
@@ -210,7 +209,7 @@ namespace CustomModeApp
     #region CResolutionData
     public class CResolutionData : FuncBaseClass
     {
-        public CResolution[] Resolutions = new CResolution[3];
+        public CResolution[] Resolutions = new CResolution[CDisplayConfig.U16NMAXPATHS];
         
         public CDisplayConfig.CThreePipe_CSortedModeList GraphicsModes;
         public CDisplayConfig.CTopology selTopology = new CDisplayConfig.CTopology();
@@ -219,7 +218,7 @@ namespace CustomModeApp
         #region constructor
         public CResolutionData()
         {
-            for (int index = 0; index < 3; index++)
+            for (int index = 0; index < CDisplayConfig.U16NMAXPATHS; index++)
             {
                 Resolutions[index] = new CResolution();
             }
@@ -283,12 +282,12 @@ namespace CustomModeApp
     #region CColorData
     public class CColorData : FuncBaseClass, ICloneable
     {
-       public CColor[] colors = new CColor[3];
+       public CColor[] colors = new CColor[CDisplayConfig.U16NMAXPATHS];
 
        #region constructor
        public CColorData()
        {
-           for (int index = 0; index < 3; index++)
+           for (int index = 0; index < CDisplayConfig.U16NMAXPATHS; index++)
            {
                 colors[index] = new CColor();
            }
@@ -304,7 +303,7 @@ namespace CustomModeApp
             // animation.
             currentData.IsServiceReq = this.IsServiceReq;
 
-           for (int i = 0; i < 3; i++)
+           for (int i = 0; i < CDisplayConfig.U16NMAXPATHS; i++)
            {
                 // Each colour is copied through its own Clone, so edits to the copy do not reach
                 // the source.
