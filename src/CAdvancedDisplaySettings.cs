@@ -44,7 +44,7 @@ namespace CustomModeApp
       /// <summary>
       /// backing for DeviceID property
       /// </summary>
-      private CDevice _iDeviceID;
+      private CDevice _deviceID;
 
       /// <summary>
       ///  This is the DeiceID  field.
@@ -53,12 +53,12 @@ namespace CustomModeApp
       {
            get
            {
-              return this._iDeviceID;
+              return this._deviceID;
            }
 
            set
            {
-              this._iDeviceID = value;
+              this._deviceID = value;
            }
       }
 
@@ -156,8 +156,8 @@ namespace CustomModeApp
               do
               {
                   comparand = handler;
-                  StateChangedDelegate value2 = (StateChangedDelegate)Delegate.Combine(comparand, value);
-                  handler = Interlocked.CompareExchange(ref this.m_StateChanged, value2, comparand);
+                  StateChangedDelegate updated = (StateChangedDelegate)Delegate.Combine(comparand, value);
+                  handler = Interlocked.CompareExchange(ref this.m_StateChanged, updated, comparand);
               }
               while ((object)handler != (object)comparand);
            }
@@ -171,8 +171,8 @@ namespace CustomModeApp
               do
               {
                   comparand = handler;
-                  StateChangedDelegate value2 = (StateChangedDelegate)Delegate.Remove(comparand, value);
-                  handler = Interlocked.CompareExchange(ref this.m_StateChanged, value2, comparand);
+                  StateChangedDelegate updated = (StateChangedDelegate)Delegate.Remove(comparand, value);
+                  handler = Interlocked.CompareExchange(ref this.m_StateChanged, updated, comparand);
               }
               while ((object)handler != (object)comparand);
            }

@@ -27,8 +27,8 @@ namespace CustomModeApp
               do
               {
                   comparand = handler;
-                  StateChangedDelegate value2 = (StateChangedDelegate)Delegate.Combine(comparand, value);
-                  handler = System.Threading.Interlocked.CompareExchange(ref this.m_StateChanged, value2, comparand);
+                  StateChangedDelegate updated = (StateChangedDelegate)Delegate.Combine(comparand, value);
+                  handler = System.Threading.Interlocked.CompareExchange(ref this.m_StateChanged, updated, comparand);
               }
               while ((object)handler != (object)comparand);
            }
@@ -42,8 +42,8 @@ namespace CustomModeApp
               do
               {
                   comparand = handler;
-                  StateChangedDelegate value2 = (StateChangedDelegate)Delegate.Remove(comparand, value);
-                  handler = System.Threading.Interlocked.CompareExchange(ref this.m_StateChanged, value2, comparand);
+                  StateChangedDelegate updated = (StateChangedDelegate)Delegate.Remove(comparand, value);
+                  handler = System.Threading.Interlocked.CompareExchange(ref this.m_StateChanged, updated, comparand);
               }
               while ((object)handler != (object)comparand);
            }
