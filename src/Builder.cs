@@ -1,7 +1,5 @@
 namespace CustomModeApp
 {
-   using System.Xml.Serialization;
-
    /// <summary>
    /// This class will build the settings
    /// </summary>

@@ -1,7 +1,6 @@
 namespace CustomModeApp
 {
    using System;
-   using System.Collections.Generic;
    /// <summary>
    /// DPTopologies class has the list of Topologies with Ports information
    /// </summary>

@@ -1,7 +1,5 @@
 namespace CustomModeApp
 {
-   using ServiceLibrary;
-
    /// <summary>
    /// DPTopology class has the Topology with Leaf information
    /// </summary>

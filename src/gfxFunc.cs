@@ -1,12 +1,6 @@
 using System;
-using System.Linq;
-using GfxUIMetro;
 using ServiceLibrary;
-using System.Diagnostics;
-using SysInfo = System.Diagnostics.FileVersionInfo;
-using SysIO = System.IO;
 using System.Windows;
-using System.Windows.Controls;
 
 
 namespace CustomModeApp
